@@ -87,7 +87,8 @@ namespace Dictaphone.Core
             }
             else if (mode == Mode.Replay)
             {
-                c = recorded.Find(k => k.method == method && k.paramConstraints.check(target, args));
+                Predicate<CallCase> matches = k => k.method == method && k.paramConstraints.check(target, args);
+                c = recorded.Find(k => matches(k) && (k.repeatConstraint == null || k.repeatConstraint.allows(k.calls + 1))) ?? recorded.Find(matches);
                 if (c == null)
                     return false;
                 if (c.repeatConstraint != null && !c.repeatConstraint.allows(c.calls + 1))

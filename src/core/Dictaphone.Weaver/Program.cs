@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Dictaphone.Core;
 using Mono.Cecil;
 using Mono.Cecil.Cil;
@@ -6,7 +7,8 @@ using Mono.Cecil.Rocks;
 
 namespace Dictaphone.Weaver
 {
-    // Rewrites a compiled assembly in place so that each of its methods first asks Controller.handleCall.
+    // Rewrites a compiled assembly in place so that each of its methods first asks Controller.handleCall,
+    // but for a method with a ref struct or a pointer in its signature, or a by-ref return.
     class Program
     {
         static void Main(string[] args)
@@ -19,7 +21,8 @@ namespace Dictaphone.Weaver
                 {
                     foreach (MethodDefinition method in type.Methods)
                     {
-                        if (method.HasBody && !method.IsConstructor)
+                        if (method.HasBody && !method.IsConstructor && !method.ReturnType.IsByReference && boxable(method.ReturnType)
+                            && (method.IsStatic || boxable(method.DeclaringType)) && method.Parameters.All(p => boxable(p.ParameterType)))
                             hook(method, handleCall);
                     }
                 }
@@ -60,6 +63,23 @@ namespace Dictaphone.Weaver
             }
             il.InsertBefore(original, il.Create(OpCodes.Ret));
             body.OptimizeMacros();
+        }
+
+        // A ref struct or a pointer can't be boxed to pass through handleCall: a method that has one stays as it is.
+        static bool boxable(TypeReference type)
+        {
+            if (type is ByReferenceType reference)
+                type = reference.ElementType;
+            if (type.IsPointer || type.IsFunctionPointer)
+                return false;
+            try
+            {
+                return !type.IsValueType || type.Resolve()?.CustomAttributes.Any(a => a.AttributeType.FullName == "System.Runtime.CompilerServices.IsByRefLikeAttribute") != true;
+            }
+            catch (AssemblyResolutionException)
+            {
+                return true;
+            }
         }
 
         // Pushes the parameter as an object: a reference's value is read, a value type is boxed.

@@ -25,6 +25,16 @@ namespace UT.Dictaphone.Tests
         {
             return value;
         }
+
+        public static int length(ReadOnlySpan<char> s)
+        {
+            return s.Length;
+        }
+
+        public static ref int first(int[] a)
+        {
+            return ref a[0];
+        }
     }
 
     struct Point
@@ -70,6 +80,26 @@ namespace UT.Dictaphone.Tests
                 Assert.Equal(7, s.next(1));
             }
             Assert.False(Controller.verifyExpectation());
+        }
+
+        [Fact]
+        public void onceCasesOfTheSameCallReplayInTurn()
+        {
+            Controller.clearExpectation();
+            Controller.addCallCase(new SimpleRetAction(7), null, new Once());
+            Controller.addCallCase(new SimpleRetAction(8), null, new Once());
+            Sample s = new Sample();
+            using (Controller.Record)
+            {
+                s.next(1);
+                s.next(1);
+            }
+            using (Controller.Replay)
+            {
+                Assert.Equal(7, s.next(1));
+                Assert.Equal(8, s.next(1));
+            }
+            Assert.True(Controller.verifyExpectation());
         }
 
         [Fact]
@@ -123,6 +153,8 @@ namespace UT.Dictaphone.Tests
                 Sample.swap(ref a, out b);
                 Assert.Equal("swapped", b);
             }
+            Assert.Equal(3, Sample.length("abc"));
+            Assert.Equal(5, Sample.first(new int[] { 5 }));
         }
     }
 }
