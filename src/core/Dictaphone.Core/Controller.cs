@@ -88,10 +88,11 @@ namespace Dictaphone.Core
             else if (mode == Mode.Replay)
             {
                 Predicate<CallCase> matches = k => k.method == method && k.paramConstraints.check(target, args);
-                c = recorded.Find(k => matches(k) && (k.repeatConstraint == null || k.repeatConstraint.allows(k.calls + 1))) ?? recorded.Find(matches);
+                Predicate<CallCase> allowsOneMore = k => k.repeatConstraint == null || k.repeatConstraint.allows(k.calls + 1);
+                c = recorded.Find(k => matches(k) && allowsOneMore(k)) ?? recorded.Find(matches);
                 if (c == null)
                     return false;
-                if (c.repeatConstraint != null && !c.repeatConstraint.allows(c.calls + 1))
+                if (!allowsOneMore(c))
                     throw new InvalidOperationException("Unexpected call of " + method + ": its repeat constraint is already met");
                 c.calls++;
             }
