@@ -217,10 +217,10 @@ namespace UT.Dictaphone.HelloWorld
             Controller.addCallCase(new SimpleRetAction('c'), null, null);
             Controller.addCallCase(new SimpleRetAction(-2), null, null);
             Controller.addCallCase(new SimpleRetAction((uint)2), null, null);
-            Controller.addCallCase(new SimpleRetAction((float)1.6f), null, null);
-            Controller.addCallCase(new SimpleRetAction((long)-7000000000000), null, null);
+            Controller.addCallCase(new SimpleRetAction(1.6f), null, null);
+            Controller.addCallCase(new SimpleRetAction(-7000000000000), null, null);
             Controller.addCallCase(new SimpleRetAction((ulong)7000000000000), null, null);
-            Controller.addCallCase(new SimpleRetAction((double)1.1), null, null);
+            Controller.addCallCase(new SimpleRetAction(1.1), null, null);
 
             using (Controller.Record)
             {
