@@ -72,7 +72,7 @@ namespace UT.Dictaphone.HelloWorld
             return (float)(f + 0.1);
         }
 
-        public static double testMethodDobule(double d)
+        public static double testMethodDouble(double d)
         {
             return (d + 0.1);
         }
@@ -205,7 +205,7 @@ namespace UT.Dictaphone.HelloWorld
                 Console.WriteLine(" Error in testMethodULong");
                 err = true;
             }
-            if (TestClass2.testMethodDobule(0.3) != 0.4)
+            if (TestClass2.testMethodDouble(0.3) != 0.4)
             {
                 Console.WriteLine(" Error in testMethodDouble");
                 err = true;
@@ -260,7 +260,7 @@ namespace UT.Dictaphone.HelloWorld
                     Console.WriteLine(" Error in testMethodULong");
                     err = true;
                 }
-                double ret = TestClass2.testMethodDobule(0.3);
+                double ret = TestClass2.testMethodDouble(0.3);
                 if (ret != 1.1)
                 {
                     Console.WriteLine(" Error in testMethodDouble" + ret);
@@ -311,7 +311,7 @@ namespace UT.Dictaphone.HelloWorld
                     Console.WriteLine(" Error in testMethodULong");
                     err = true;
                 }
-                double ret = TestClass2.testMethodDobule(0.3);
+                double ret = TestClass2.testMethodDouble(0.3);
                 if (ret != 1.1)
                 {
                     Console.WriteLine(" Error in testMethodDouble" + ret);
@@ -354,7 +354,7 @@ namespace UT.Dictaphone.HelloWorld
                     Console.WriteLine(" Error in not recorded testMethodULong");
                     err = true;
                 }
-                ret = TestClass2.testMethodDobule(10.7);
+                ret = TestClass2.testMethodDouble(10.7);
                 if (ret != 10.799999999999999)
                 {
                     Console.WriteLine(" Error in not recorded testMethodDouble" + ret);
