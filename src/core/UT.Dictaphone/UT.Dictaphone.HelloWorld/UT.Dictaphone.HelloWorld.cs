@@ -101,8 +101,7 @@ namespace UT.Dictaphone.HelloWorld
 
         public static TestClass2 testMethod5()
         {
-            TestClass2 t = new TestClass2("testMethod5");
-            return t;
+            return new TestClass2("testMethod5");
         }
 
         public void testException(int i)
